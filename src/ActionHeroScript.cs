@@ -64,10 +64,10 @@ public class ActionHeroScript : MonoBehaviour {
 		if(spawned==false){
 			Instantiate(bloodEffect,new Vector3(bear.transform.position.x, 11.45f, bear.transform.position.z), bear.transform.rotation);
 			hud.Add("-Hunter ATTACK!!" , Color.red,1f);
+			spawned=true;
+			yield return new WaitForSeconds(2f);
+			spawned=false;
 		}
-		spawned=true;
-		yield return new WaitForSeconds(2f);
-		spawned=false;
 		
 	}
 	
