@@ -47,17 +47,17 @@ public static class Host {
 	static string Do(string[] word) {
 		switch (word[0]) {
 		case "click":
-			var button = Engine.Objects.FirstOrDefault(g => g.name == word[1] && g.activeInHierarchy && g.GetComponent<UIEventListener>() != null);
+			var button = Engine.objects.FirstOrDefault(g => g.name == word[1] && g.activeInHierarchy && g.GetComponent<UIEventListener>() != null);
 			if (button == null) return "no button " + word[1] + " here";
 			button.GetComponent<UIEventListener>().onClick?.Invoke(button);
 			return null;
 		case "stick":
-			var stick = Engine.Objects.Select(g => g.GetComponent<EasyJoystick>()).FirstOrDefault(j => j != null);
+			var stick = Engine.objects.Select(g => g.GetComponent<EasyJoystick>()).FirstOrDefault(j => j != null);
 			if (stick == null) return "no joystick here";
 			stick.JoystickAxis = new Vector2(float.Parse(word[1]), float.Parse(word[2]));
 			return null;
 		case "hit":
-			var other = Engine.scene != "Game" ? null : Engine.Objects.FirstOrDefault(g => g.tag == word[1] && g.activeInHierarchy && g != bear.gameObject);
+			var other = Engine.scene != "Game" ? null : Engine.objects.FirstOrDefault(g => g.tag == word[1] && g.activeInHierarchy && g != bear.gameObject);
 			if (other == null) return "nothing live with tag " + word[1];
 			Engine.Collide(bear.gameObject, other);
 			return null;
@@ -77,7 +77,7 @@ public static class Host {
 	}
 
 	static GameObject Named(string name) {
-		return Engine.Objects.FirstOrDefault(g => g.name == name);
+		return Engine.objects.FirstOrDefault(g => g.name == name);
 	}
 
 	static string Show(string[] word) {
@@ -128,7 +128,7 @@ public static class Host {
 		var blood = new GameObject("Blood");
 		var hud = new GameObject("HUD").AddComponent<HUDText>();
 		var player = new GameObject("Bear") { tag = "bear" };
-		foreach (var g in Engine.Objects.ToArray()) {
+		foreach (var g in Engine.objects.ToArray()) {
 			if (g.tag == "actionHero") {
 				var hunter = g.AddComponent<ActionHeroScript>();
 				hunter.bear = player;

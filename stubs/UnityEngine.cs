@@ -36,7 +36,7 @@ namespace UnityEngine {
 		public GameObject(string name) {
 			this.name = name;
 			transform = AddComponent<Transform>();
-			Engine.Objects.Add(this);
+			Engine.objects.Add(this);
 		}
 
 		public bool activeInHierarchy {
@@ -61,7 +61,7 @@ namespace UnityEngine {
 		}
 
 		public static GameObject[] FindGameObjectsWithTag(string tag) {
-			return Engine.Objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
+			return Engine.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 		}
 	}
 
@@ -279,7 +279,7 @@ namespace UnityEngine {
 	// The engine's loop. The host registers a builder for each scene that makes and wires its objects.
 	public static class Engine {
 		public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		public static readonly List<GameObject> Objects = new List<GameObject>();
+		public static readonly List<GameObject> objects = new List<GameObject>();
 		public static string scene;
 		internal static string pending;
 		internal static AsyncOperation pendingOperation;
@@ -296,8 +296,8 @@ namespace UnityEngine {
 
 		// Drops the old scene's objects and coroutines, builds the new one, then wakes its active behaviours.
 		public static void Load(string name) {
-			foreach (var g in Objects) g.destroyed = true;
-			Objects.Clear();
+			foreach (var g in objects) g.destroyed = true;
+			objects.Clear();
 			routines.Clear();
 			pending = null;
 			scene = name;
@@ -325,7 +325,7 @@ namespace UnityEngine {
 			foreach (var r in running) {
 				if (!r.owner.gameObject.destroyed && (time < r.until || r.operation?.isDone == false || Advance(r))) routines.Add(r);
 			}
-			Objects.RemoveAll(g => g.destroyed);
+			objects.RemoveAll(g => g.destroyed);
 			if (pending != null) Load(pending);
 		}
 
@@ -335,7 +335,7 @@ namespace UnityEngine {
 		}
 
 		private static IEnumerable<MonoBehaviour> Behaviours() {
-			foreach (var g in Objects.ToArray()) {
+			foreach (var g in objects.ToArray()) {
 				foreach (var b in g.components.OfType<MonoBehaviour>().ToArray()) {
 					if (b.enabled && g.activeInHierarchy) yield return b;
 				}

@@ -43,7 +43,7 @@ public class Jobs {
 	}
 
 	static GameObject Named(string name) {
-		return Engine.Objects.First(g => g.name == name);
+		return Engine.objects.First(g => g.name == name);
 	}
 
 	static int Count(string text, string line) {
@@ -142,7 +142,7 @@ public class Jobs {
 		}
 		Assert.InRange(Shown("hunger"), 0.387, 0.389);
 		Assert.InRange(Shown("health"), 0.1, 0.103);
-		Assert.Equal(new[] { 1100f, 1200f }, Engine.Objects.Where(g => g.name == "Blood(Clone)").Select(g => g.transform.position.z));
+		Assert.Equal(new[] { 1100f, 1200f }, Engine.objects.Where(g => g.name == "Blood(Clone)").Select(g => g.transform.position.z));
 	}
 
 	[Fact]
@@ -206,7 +206,7 @@ public class Jobs {
 		Game();
 		var hunter = Named("actionHero1");
 		Assert.Equal(2, Count(Play("move Bear 1030 12 990", "wait 3"), "HUD -Hunter ATTACK!!"));
-		Assert.Equal(2, Engine.Objects.Count(g => g.name == "Blood(Clone)"));
+		Assert.Equal(2, Engine.objects.Count(g => g.name == "Blood(Clone)"));
 		Assert.False(hunter.GetComponent<iTween>().enabled);
 		Assert.Equal(1f, hunter.GetComponent<AudioSource>().volume);
 		Assert.InRange(Shown("health"), 0.56, 0.59);
