@@ -11,10 +11,10 @@ public class ActionHeroScript : MonoBehaviour {
 	public GameObject bloodEffect;
 	private Vector3 movingToward = new Vector3 ();
 	/// <summary>
-	/// Static, so every hunter writes it each frame and BearController reads whichever value was
-	/// written last.
+	/// This hunter's distance to the bear, written each frame; BearController reads it from every
+	/// live hunter.
 	/// </summary>
-	public static float range;
+	public float range;
 	private bool spawned=false;
 	
 	void Awake(){

@@ -122,11 +122,14 @@ public class BearController : MonoBehaviour {
 		bearHungry.transform.localScale = new Vector3(posHungry,1,1);
 		bearHealth.transform.localScale = new Vector3(posHealth,1,1);
 		
-		// Reads the range of whichever hunter updated last. Each frame starts a new coroutine that
+		// Checks the range of every live hunter. Each frame starts a new coroutine that
 		// subtracts once before its wait, so health drops 0.15 per second in range: about 6.7 s
 		// from full.
-		if (ActionHeroScript.range < 15) {
-			StartCoroutine("attackAction");
+		foreach (ActionHeroScript hunter in FindObjectsOfType<ActionHeroScript> ()) {
+			if (hunter.range < 15) {
+				StartCoroutine("attackAction");
+				break;
+			}
 		}
 		
 		// Regains 0.01 per second, so refilling from empty takes 100 s.

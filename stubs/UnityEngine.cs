@@ -24,6 +24,10 @@ namespace UnityEngine {
 		public static void Destroy(Object obj) {
 			((GameObject)obj).destroyed = true;
 		}
+
+		public static T[] FindObjectsOfType<T>() where T : Component {
+			return Engine.objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).Where(c => c != null).ToArray();
+		}
 	}
 
 	public class GameObject : Object {

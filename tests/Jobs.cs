@@ -202,7 +202,7 @@ public class Jobs {
 	}
 
 	[Fact]
-	public void NearHunterStopsShootsEveryTwoSecondsAndDrainsHealth() {
+	public void NearHunterStopsShootsEveryTwoSecondsAndDrainsHealthUntilItDies() {
 		Game();
 		var hunter = Named("actionHero1");
 		Assert.Equal(2, Count(Play("move Bear 1030 12 990", "wait 3"), "HUD -Hunter ATTACK!!"));
@@ -212,6 +212,7 @@ public class Jobs {
 		Assert.InRange(Shown("health"), 0.56, 0.59);
 		Play("move Bear 104 12.5 210");
 		Assert.True(hunter.GetComponent<iTween>().enabled);
+		Assert.Contains("end screen hidden", Play("move Bear 1030 12 990", "hit actionHero", "wait 3", "show"));
 	}
 
 	[Fact]
