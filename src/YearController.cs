@@ -84,7 +84,7 @@ public class YearController : MonoBehaviour {
 			
 			fruit = 0.02f; 
 			stag = 0.04f;
-			fish = 0.40f;
+			fish = 0.04f;
 			bee = 0.11f ;
 			levelTime = 0.010f;
 			human = 0.11f;
