@@ -30,6 +30,10 @@ public class MenuController : MonoBehaviour {
 			StartCoroutine("MenuLoad");
 		}
 
+		if (button.name == "Rate") {
+			Application.OpenURL("https://play.google.com/store/apps/details?id=com.DaltaDex.BearSimulator");
+		}
+
 	}
 	
 	IEnumerator LoadLevel()
