@@ -224,7 +224,7 @@ public class BearController : MonoBehaviour {
 			hudText.Add ("+10 Score [Fish]" , Color.green, 1);
 			Destroy (col.gameObject); 
 			posEnergy += 0.05f;
-			bear.animation["battle_skill1"].wrapMode = WrapMode.Once;
+			bear.animation["battle_skill0"].wrapMode = WrapMode.Once;
 			bear.animation.Play("battle_skill0");
 			posHungry += YearController.fish;
 			bearAudio.PlayOneShot(painGrowl);
@@ -237,7 +237,7 @@ public class BearController : MonoBehaviour {
 			Destroy (col.gameObject); 
 			posEnergy += 0.125f;
 			posHungry += YearController.human;
-			bear.animation["battle_skill1"].wrapMode = WrapMode.Once;
+			bear.animation["battle_skill0"].wrapMode = WrapMode.Once;
 			bear.animation.Play("battle_skill0");
 			bearAudio.PlayOneShot(bite);
 		}
@@ -254,7 +254,7 @@ public class BearController : MonoBehaviour {
 			
 			hudText.Add ("+50 Score [Honey]" , Color.green, 1);
 			Destroy (col.gameObject); 
-			bear.animation["battle_skill1"].wrapMode = WrapMode.Once;
+			bear.animation["battle_skill0"].wrapMode = WrapMode.Once;
 			bear.animation.Play("battle_skill0");
 			
 			bearAudio.PlayOneShot(painGrowl);
@@ -271,7 +271,7 @@ public class BearController : MonoBehaviour {
 			Destroy (col.gameObject); 
 			posEnergy += 0.075f;
 			posHungry += YearController.stag;
-			bear.animation["battle_skill1"].wrapMode = WrapMode.Once;
+			bear.animation["battle_skill0"].wrapMode = WrapMode.Once;
 			bear.animation.Play("battle_skill0");
 			bearAudio.PlayOneShot(bite);
 		}
@@ -283,7 +283,7 @@ public class BearController : MonoBehaviour {
 			Destroy (col.gameObject); 
 			posHealth-= 0.4f;
 			BleedBehavior.BloodAmount=1;
-			bear.animation["battle_skill1"].wrapMode = WrapMode.Once;
+			bear.animation["battle_skill0"].wrapMode = WrapMode.Once;
 			bear.animation.Play("battle_skill0");
 			painGrowlSource.PlayOneShot(painGrowl);
 		}
@@ -299,7 +299,7 @@ public class BearController : MonoBehaviour {
 			posHungry+= 0.2f;
 			BleedBehavior.BloodAmount = 1;
 			BleedBehavior.minBloodAmount += 0.1f;
-			bear.animation["battle_skill1"].wrapMode = WrapMode.Once;
+			bear.animation["battle_skill0"].wrapMode = WrapMode.Once;
 			bear.animation.Play("battle_skill0");
 			bearAudio.PlayOneShot(painGrowl);
 		}
