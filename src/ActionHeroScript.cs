@@ -23,8 +23,8 @@ public class ActionHeroScript : MonoBehaviour {
 	}
 	
 	void Update () {
-		heroPos = new Vector3 (this.gameObject.transform.position.x, this.gameObject.transform.position.y, this.gameObject.transform.position.z);
-		bearPos = new Vector3 (bear.transform.position.x, bear.transform.position.y, bear.transform.position.z);
+		heroPos = this.gameObject.transform.position;
+		bearPos = bear.transform.position;
 		
 		range = (bearPos - heroPos).magnitude;
 		
