@@ -9,7 +9,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test plays the game through the start's own scenes and commands, from a fresh Menu.
-public class Jobs {
+public class GameTests {
 	readonly StringWriter output = new StringWriter();
 
 	string Start(int rank = 1, int year = 0) {
